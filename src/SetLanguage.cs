@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Picks the language on the first launch only: 2 for Chinese and 1 for anything else. It then
+/// removes itself.
+/// </summary>
+public class SetLanguage : MonoBehaviour {
+
+	// Use this for initialization
+	void Awake () {
+
+		if (PlayerPrefs.GetInt ("isSetLanguage") != 1) {
+			PlayerPrefs.SetInt ("isSetLanguage", 1);
+
+			if (Application.systemLanguage == SystemLanguage.Chinese) {
+				PlayerPrefs.SetInt ("Language", 2);
+			} else {
+				PlayerPrefs.SetInt ("Language", 1);
+			}
+		}
+
+		Destroy (this);
+
+	}
+
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// While the mouse is held, grows the object upward by 0.1 per frame and keeps its bottom edge
+/// fixed.
+/// </summary>
+public class test : MonoBehaviour {
+
+	private float mfX;
+	private float mfY;
+
+	void Start () {
+		// Bottom edge, saved so the object can be re-centred as it grows.
+		mfY = transform.position.y - transform.localScale.y / 2;
+
+
+
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (Input.GetMouseButton (0)) {
+			Vector3 a = transform.localScale;
+			transform.localScale = new Vector3(a.x , a.y+0.1f, a.z);
+			transform.position = new Vector3(0 , mfY + transform.localScale.y/2, 0);
+		}
+
+
+	}
+}

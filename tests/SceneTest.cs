@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Each test starts from a clean engine with the example's scenes and empty PlayerPrefs, on an
+/// English system; it fails if a script threw.
+/// </summary>
+public abstract class SceneTest : IDisposable
+{
+	protected readonly List<string> Loaded = new List<string>();
+
+	protected SceneTest()
+	{
+		Scenes.Setup();
+		Frame.Loaded += scene => Loaded.Add(scene);
+		System(CultureInfo.GetCultureInfo("en-US"));
+	}
+
+	protected static void System(CultureInfo culture)
+	{
+		CultureInfo.CurrentUICulture = culture;
+	}
+
+	protected static GameObject Find(string name) { return GameObject.Find(name); }
+
+	protected static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+
+	protected static bool Shown(string name) { return GameObject.Find(name) != null; }
+
+	protected static void Click(string name) { Assert.Null(Program.Command("click " + name)); }
+
+	protected static void Tap(string name) { Assert.Null(Program.Command("tap " + name)); }
+
+	protected static string TextOf(string name) { return Find<Text>(name).text; }
+
+	public virtual void Dispose()
+	{
+		Assert.Empty(Frame.Errors);
+	}
+}

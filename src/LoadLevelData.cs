@@ -107,11 +107,12 @@ public class LoadLevelData : MonoBehaviour
 
     /// <summary>
     /// Adds every code whose MinLV is at most the player level, then drops it again once the level
-    /// passes MaxLV. Appends to CanPlayLevels without clearing it.
+    /// passes MaxLV. Starts from an empty CanPlayLevels, so a reset rolls from this level's codes only.
     /// </summary>
     void CheckPlayLevelMinMaxLV()
     {
         int level = PlayerAndLevelSaveData.gm.PlayerLV;
+        CanPlayLevels.Clear();
 
         for (int LineIndex = 1; LineIndex < LevelData.Length - 1; LineIndex++)
         {
@@ -165,6 +166,10 @@ public class LoadLevelData : MonoBehaviour
     /// </summary>
     void CountMonsterProperty()
     {
+        MonsterNamesList.Clear();
+        MonsterHpRatioList.Clear();
+        MonsterAtkRatioList.Clear();
+        MonsterRewardsList.Clear();
         for (int LineIndex = 1; LineIndex < LevelData.Length - 1; LineIndex++)
         {
             for (int Count = 0; Count < CanPlayLevels.Count; Count++)

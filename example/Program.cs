@@ -120,6 +120,7 @@ public static class Program
 		if (audio != null && audio.clip != null)
 			yield return "sound " + audio.clip.name + (audio.isPlaying ? " playing" : " stopped") + " volume " + audio.volume.ToString(CultureInfo.InvariantCulture);
 		if (go.GetComponent<Button>() != null) yield return "button";
+		if (go.tag != "Untagged") yield return "tag " + go.tag;
 		Collider collider = go.GetComponent<Collider>();
 		if (collider != null && Camera.main != null)
 		{

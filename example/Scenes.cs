@@ -315,6 +315,9 @@ public static class Scenes
 		BubbleMaker bm = gco.AddComponent<BubbleMaker>();
 		ParticleMaker pm = gco.AddComponent<ParticleMaker>();
 		CreateDamageText cdt = gco.AddComponent<CreateDamageText>();
+		cdt.DamagePrefab = Popup("DamagePopup");
+		cdt.HealDamagePrefab = Popup("HealPopup");
+		cdt.EnemyDamagePrefab = Popup("EnemyDamagePopup");
 		gc.PM = pm;
 		gc.CDT = cdt;
 		gc.BM = bm;
@@ -333,7 +336,6 @@ public static class Scenes
 		gc.comboTextAnimation = gc.comboTextGameobject.AddComponent<Animator>();
 		gc.comboImageGameobject = Inactive(Obj("ComboImage", hud.transform));
 		gc.comboImageGameobject.AddComponent<Image>();
-		gc.enemyEnergyText = Add<Text>("EnemyEnergy_Text", hud.transform);
 		gc.teamHpScrollbar = Add<Scrollbar>("TeamHP_Bar", hud.transform);
 		gc.bossHpScrollbar = Add<Scrollbar>("BossHP_Bar", hud.transform);
 		gc.feverScrollbar = Add<Scrollbar>("Fever_Bar", hud.transform);
@@ -407,6 +409,10 @@ public static class Scenes
 			hero.HA = ha;
 			hero.GC = gc;
 			hero.PSA = psa;
+			CreateDamageText popups = heroObj.AddComponent<CreateDamageText>();
+			popups.DamagePrefab = cdt.DamagePrefab;
+			popups.HealDamagePrefab = cdt.HealDamagePrefab;
+			popups.EnemyDamagePrefab = cdt.EnemyDamagePrefab;
 			gc.Heroes[i] = heroObj;
 			lh.Heroes[i] = hero;
 		}
@@ -455,9 +461,6 @@ public static class Scenes
 			Add<Text>("Text", cue.transform);
 			return cue;
 		});
-		cdt.DamagePrefab = Popup("DamagePopup");
-		cdt.HealDamagePrefab = Popup("HealPopup");
-		cdt.EnemyDamagePrefab = Popup("EnemyDamagePopup");
 		pm.YesBubble = Particle("YesBubble", true);
 		pm.NoBubble = Particle("NoBubble", true);
 		pm.Nowbubble = Particle("NowBubble", true);

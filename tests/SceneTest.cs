@@ -37,6 +37,18 @@ public abstract class SceneTest : IDisposable
 
 	protected static string TextOf(string name) { return Find<Text>(name).text; }
 
+	/// <summary>A player who has played before, with these hero HP levels (1 where none is given).</summary>
+	protected static void Returning(params int[] heroLevels)
+	{
+		PlayerPrefs.SetInt("isFirstPlay", 1);
+		PlayerPrefs.SetInt("Language", 1);
+		for (int i = 0; i < 5; i++)
+		{
+			PlayerPrefs.SetInt("Hero" + i + "HpLV", heroLevels.Length > i ? heroLevels[i] : 1);
+			PlayerPrefs.SetInt("Hero" + i + "AtkLV", 1);
+		}
+	}
+
 	public virtual void Dispose()
 	{
 		Assert.Empty(Frame.Errors);

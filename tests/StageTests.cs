@@ -49,17 +49,6 @@ public class StageTests : SceneTest
 		return null;
 	}
 
-	static void Returning(params int[] heroLevels)
-	{
-		PlayerPrefs.SetInt("isFirstPlay", 1);
-		PlayerPrefs.SetInt("Language", 1);
-		for (int i = 0; i < 5; i++)
-		{
-			PlayerPrefs.SetInt("Hero" + i + "HpLV", heroLevels.Length > i ? heroLevels[i] : 1);
-			PlayerPrefs.SetInt("Hero" + i + "AtkLV", 1);
-		}
-	}
-
 	[Fact]
 	public void FirstVisitRollsThreeTargetsAndALaterVisitRestoresThem()
 	{

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Starts a scene (Preload unless named), then reads commands from standard input, one a line:
+/// Starts a scene (Preload unless named) and runs its first frame, then reads commands from standard input, one a line:
 /// wait, click, tap, touch, swipe, press, show.
 /// </summary>
 public static class Program
@@ -16,6 +16,7 @@ public static class Program
 		PlayerPrefs.Open("playerprefs.txt");
 		Frame.Loaded += scene => Console.WriteLine("scene: " + scene);
 		Frame.Load(args.Length > 0 ? args[0] : "Preload");
+		Frame.Step();
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{

@@ -41,6 +41,7 @@ public abstract class SceneTest : IDisposable
 	protected static void Returning(params int[] heroLevels)
 	{
 		PlayerPrefs.SetInt("isFirstPlay", 1);
+		PlayerPrefs.SetInt("isSetLanguage", 1);
 		PlayerPrefs.SetInt("Language", 1);
 		for (int i = 0; i < 5; i++)
 		{

@@ -122,6 +122,8 @@ public static class Program
 			yield return "sound " + audio.clip.name + (audio.isPlaying ? " playing" : " stopped") + " volume " + audio.volume.ToString(CultureInfo.InvariantCulture);
 		if (go.GetComponent<Button>() != null) yield return "button";
 		if (go.tag != "Untagged") yield return "tag " + go.tag;
+		Vector3 scale = go.transform.localScale;
+		if (scale.x != 1 || scale.y != 1 || scale.z != 1) yield return "scale " + scale + " at " + go.transform.position;
 		Collider collider = go.GetComponent<Collider>();
 		if (collider != null && Camera.main != null)
 		{

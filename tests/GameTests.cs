@@ -319,6 +319,13 @@ public class GameTests : SceneTest
 		Assert.Equal(GameController.TurnState.Gameing, gc._turnstate);
 		Assert.Equal(0, gc.fever);
 		Assert.False(gc.feverTap.activeSelf);
+
+		for (int i = 0; i < 20; i++) gc.AddCombo(1);
+		Frame.Step();
+		gc.UpdateBossHP(-gc.bossHp);
+		Frame.Run(7f);
+		Assert.Equal(GameController.TurnState.Win, gc._turnstate);
+		Assert.False(gc.feverTap.activeSelf);
 	}
 
 	[Fact]

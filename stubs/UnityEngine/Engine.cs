@@ -97,6 +97,7 @@ namespace UnityEngine
 		static readonly List<GameObject> built = new List<GameObject>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, double>> destroys = new List<KeyValuePair<Object, double>>();
+		internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
 		static HashSet<(Collider, Collider)> overlaps = new HashSet<(Collider, Collider)>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		internal static bool building;
@@ -110,6 +111,7 @@ namespace UnityEngine
 			built.Clear();
 			coroutines.Clear();
 			destroys.Clear();
+			loads.Clear();
 			overlaps.Clear();
 			building = false;
 			makingAssets = 0;
@@ -411,8 +413,6 @@ namespace UnityEngine
 			foreach (AsyncOperation op in loads) op.isDone = true;
 			loads.Clear();
 		}
-
-		internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
 	}
 }
 

@@ -102,7 +102,7 @@ public static class Program
 		}
 	}
 
-	/// <summary>What the object shows: text, bar, sprites, animation, sound, button, its collider's place on screen.</summary>
+	/// <summary>What the object shows: text, bar, sprites, animation, sound, button, scale, and for a collider its tag and place on screen.</summary>
 	static System.Collections.Generic.IEnumerable<string> Shown(GameObject go)
 	{
 		Text text = go.GetComponent<Text>();
@@ -121,10 +121,10 @@ public static class Program
 		if (audio != null && audio.clip != null)
 			yield return "sound " + audio.clip.name + (audio.isPlaying ? " playing" : " stopped") + " volume " + audio.volume.ToString(CultureInfo.InvariantCulture);
 		if (go.GetComponent<Button>() != null) yield return "button";
-		if (go.tag != "Untagged") yield return "tag " + go.tag;
 		Vector3 scale = go.transform.localScale;
 		if (scale.x != 1 || scale.y != 1 || scale.z != 1) yield return "scale " + scale + " at " + go.transform.position;
 		Collider collider = go.GetComponent<Collider>();
+		if (collider != null && go.tag != "Untagged") yield return "tag " + go.tag;
 		if (collider != null && Camera.main != null)
 		{
 			Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);

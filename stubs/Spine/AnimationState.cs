@@ -83,7 +83,7 @@ namespace Spine
 
 		public void Update(float delta)
 		{
-			foreach (var pair in tracks)
+			foreach (var pair in new List<KeyValuePair<int, Track>>(tracks))
 			{
 				Track track = pair.Value;
 				TrackEntry current = track.current;

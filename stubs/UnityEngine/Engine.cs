@@ -191,13 +191,6 @@ namespace UnityEngine
 				if (child.gameObject.activeSelf) Activate(child.gameObject);
 		}
 
-		static void WakeTree(GameObject go)
-		{
-			if (!go.activeInHierarchy) return;
-			foreach (Component c in go.components.ToList()) Wake(c);
-			foreach (Transform child in go.transform.children.ToList()) WakeTree(child.gameObject);
-		}
-
 		// ---- Instantiate ----
 
 		internal static Object Clone(Object original, Vector3? position, Quaternion rotation)
@@ -215,7 +208,7 @@ namespace UnityEngine
 				copy.transform.position = position.Value;
 				copy.transform.rotation = rotation;
 			}
-			if (!building && !copy.isAsset) WakeTree(copy);
+			if (copy.activeInHierarchy) Activate(copy);
 			return map[original];
 		}
 

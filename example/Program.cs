@@ -15,7 +15,12 @@ public static class Program
 		Scenes.Setup();
 		PlayerPrefs.Open("playerprefs.txt");
 		Frame.Loaded += scene => Console.WriteLine("scene: " + scene);
-		Frame.Load(args.Length > 0 ? args[0] : "Preload");
+		try { Frame.Load(args.Length > 0 ? args[0] : "Preload"); }
+		catch (ArgumentException e)
+		{
+			Console.WriteLine(e.Message);
+			Environment.Exit(1);
+		}
 		Frame.Step();
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -41,7 +46,8 @@ public static class Program
 			case "click":
 				Button button = Active(rest).Select(go => go.GetComponent<Button>()).FirstOrDefault(b => b != null);
 				if (button == null) return "no active button named " + rest;
-				button.onClick.Invoke();
+				try { button.onClick.Invoke(); }
+				catch (Exception e) { Frame.Report(e); }
 				Frame.Step();
 				return null;
 			case "tap":
@@ -102,7 +108,7 @@ public static class Program
 		}
 	}
 
-	/// <summary>What the object shows: text, bar, sprites, animation, sound, button, scale, and for a collider its tag and place on screen.</summary>
+	/// <summary>What the object shows: text, bar, sprites, animation, sound, particles, button, scale, and for a collider its tag and place on screen.</summary>
 	static System.Collections.Generic.IEnumerable<string> Shown(GameObject go)
 	{
 		Text text = go.GetComponent<Text>();
@@ -120,6 +126,8 @@ public static class Program
 		AudioSource audio = go.GetComponent<AudioSource>();
 		if (audio != null && audio.clip != null)
 			yield return "sound " + audio.clip.name + (audio.isPlaying ? " playing" : " stopped") + " volume " + audio.volume.ToString(CultureInfo.InvariantCulture);
+		ParticleSystem particles = go.GetComponent<ParticleSystem>();
+		if (particles != null) yield return "particles " + (particles.isPlaying ? "playing" : "stopped") + " at " + go.transform.position;
 		if (go.GetComponent<Button>() != null) yield return "button";
 		Vector3 scale = go.transform.localScale;
 		if (scale.x != 1 || scale.y != 1 || scale.z != 1) yield return "scale " + scale + " at " + go.transform.position;

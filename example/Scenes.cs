@@ -140,15 +140,25 @@ public static class Scenes
 
 	static void Sound(string name, float length) { Resources.Register("Sound/" + name, SoundPrefab(name, length)); }
 
-	static GameObject Particle(string name, bool autoDestruct, float duration = 1f, bool loop = false)
+	static GameObject Particle(string name, bool autoDestruct)
 	{
 		return Prefab(() =>
 		{
 			ParticleSystem ps = Add<ParticleSystem>(name);
-			ps.duration = duration;
-			ps.loop = loop;
+			ps.duration = 1f;
 			if (autoDestruct) ps.gameObject.AddComponent<CFX_AutoDestructShuriken>();
 			else ps.gameObject.AddComponent<DestroyParitcle>();
+			return ps.gameObject;
+		});
+	}
+
+	/// <summary>The trail TouchParticle moves: a looping ParticleSystem, kept for the whole scene.</summary>
+	static GameObject TouchTrail()
+	{
+		return Prefab(() =>
+		{
+			ParticleSystem ps = Add<ParticleSystem>("TouchTrail");
+			ps.loop = true;
 			return ps.gameObject;
 		});
 	}
@@ -267,7 +277,7 @@ public static class Scenes
 		ui.Sky = Lighting("Sky");
 		ui.Candle = Lighting("Candle");
 
-		Add<TouchParticle>("TouchParticle").touchParticlePrefab = Particle("TouchTrail", true, 5f, true);
+		Add<TouchParticle>("TouchParticle").touchParticlePrefab = TouchTrail();
 		Buttons("Training_Btn", "Mall_Btn", "Setting_Btn");
 		bc.TreasureH = treasure;
 		bc.RWH = rwh;
@@ -431,7 +441,7 @@ public static class Scenes
 		OnTouchDown touch = Add<OnTouchDown>("OnTouchDown");
 		touch.GC = gc;
 		touch.bossState = 1;
-		touch.touchParticlePrefab = Particle("TouchTrail", true, 5f, true);
+		touch.touchParticlePrefab = TouchTrail();
 		touch.mousePrefab = Prefab(() =>
 		{
 			GameObject mouse = Obj("Mouse");

@@ -106,6 +106,8 @@ public class LevelSelcet : MonoBehaviour {
 		string[] splitPat = pat.Split('-');
 		stage =  splitPat[0];
 		level =  splitPat[1];
+		s = stage;
+		l = level;
 		stageInt = int.Parse (splitPat[0]);
 		levelInt = int.Parse (splitPat[1]);
 	}

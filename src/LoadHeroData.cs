@@ -105,8 +105,8 @@ public class LoadHeroData : MonoBehaviour
 
 	public void CountFeverATK()
 	{
-		// Adds to the existing FeverATK, then integer-divides the total by 10: 0 plus an ATK sum
-		// of 95 gives 9.
+		// Counts from 0, then integer-divides the ATK sum by 10: a sum of 95 gives 9.
+		PlayerAndLevelSaveData.gm.FeverATK = 0;
 		for (int i = 0; i<5; i++) {
 			PlayerAndLevelSaveData.gm.FeverATK += PlayerAndLevelSaveData.gm.HeroATK [i];
 		}

@@ -151,6 +151,12 @@ public class SettingHandler : MonoBehaviour
 		CheckSoundBtnImage ();
 		// Called after the wipe so the language falls back to the system default.
 		this.ChangeLanguage ();
+		// The kept save data still holds the old levels; dropping it lets the next scene's own
+		// one, with the default levels, take over.
+		if (PlayerAndLevelSaveData.gm != null) {
+			Destroy (PlayerAndLevelSaveData.gm.gameObject);
+			PlayerAndLevelSaveData.gm = null;
+		}
 	}
 
 	public void OpenCredittUI()

@@ -22,7 +22,13 @@ public class ExtrasTests : SceneTest
 		Assert.False(Shown("Panel"));
 		Click("Play_Btn");
 		Frame.Step();
-		Assert.Equal(new[] { "Start", "Loading", "Story" }, Loaded);
+		Assert.Equal(new[] { "Start", "Loading", "Game" }, Loaded);
+		Frame.Load("Start");
+		Frame.Step();
+		Click("1-1");
+		Click("Play_Btn");
+		Frame.Step();
+		Assert.Equal(new[] { "Start", "Loading", "Story" }, Loaded.TakeLast(3));
 
 		Time.timeScale = 0.5f;
 		AudioSource music = Find<AudioSource>("MusicBox");
@@ -33,12 +39,6 @@ public class ExtrasTests : SceneTest
 		Frame.Step();
 		Assert.Equal("Stage", Loaded.Last());
 
-		Frame.Load("Start");
-		Frame.Step();
-		Find<LevelSelcet>("EventControoler").s = "2";
-		Click("Play_Btn");
-		Frame.Step();
-		Assert.Equal(new[] { "Start", "Loading", "Game" }, Loaded.TakeLast(3));
 		Frame.Load("Start");
 		Frame.Step();
 		music = Find<AudioSource>("MusicBox");

@@ -20,9 +20,9 @@ public class MenuTests : SceneTest
 		base.Dispose();
 	}
 
-	void Enter(string scene, int money = 0, int language = 1)
+	void Enter(string scene, int money = 0, int language = 1, params int[] heroLevels)
 	{
-		Returning();
+		Returning(heroLevels);
 		PlayerPrefs.SetInt("Language", language);
 		PlayerPrefs.SetInt("PlayerMoney", money);
 		Frame.Load("Stage");
@@ -54,6 +54,22 @@ public class MenuTests : SceneTest
 		Assert.True(Shown("Wizard_Element") && !Shown("Priest_Element"));
 		Click("Wizard_Btn");
 		Assert.Equal(new[] { "Wizard_show" }, played);
+	}
+
+	[Fact]
+	public void AClickWhoseHandlerThrowsIsReportedAndTheGameGoesOn()
+	{
+		// A new player who skipped Preload has no Language, so the hero buttons throw.
+		Frame.Load("Training");
+		Frame.Step();
+		Frame.Errors.Clear();
+		Click("Priest_Btn");
+		Assert.IsType<IndexOutOfRangeException>(Assert.Single(Frame.Errors));
+		Assert.Contains("IndexOutOfRangeException", output.ToString());
+		Click("Bar_Btn");
+		Frame.Run(0.1f);
+		Assert.Equal("Stage", Loaded.Last());
+		Frame.Errors.Clear();
 	}
 
 	[Fact]
@@ -120,7 +136,7 @@ public class MenuTests : SceneTest
 	[Fact]
 	public void ResetWipesProgressAndTakesTheSystemLanguageCreditsOpenAndClose()
 	{
-		Enter("Setting", 900, 1);
+		Enter("Setting", 900, 1, 3, 2);
 		Click("Sound_Button");
 		Click("Reset_Button");
 		Assert.True(Shown("ResetCheck_Board"));
@@ -142,6 +158,13 @@ public class MenuTests : SceneTest
 		Assert.True(Shown("Credit_Board"));
 		Click("CreditClose_Button");
 		Assert.False(Shown("Credit_Board"));
+
+		Click("Bar_Btn");
+		Frame.Run(0.1f);
+		Click("Training_Btn");
+		Frame.Run(0.1f);
+		Assert.Equal(new[] { "0", "1", "1", "1", "1", "1" },
+			new[] { "PlayerMoney_Text", "PriestLV_Text", "SoldierLV_Text", "WarriorLV_Text", "WizardLV_Text", "ArcherLV_Text" }.Select(TextOf));
 	}
 
 	[Fact]

@@ -74,6 +74,7 @@ public class StageTests : SceneTest
 		Assert.Equal(codes, Enumerable.Range(1, 3).Select(i => Find<WantedPoster>("WantedPoster" + i).myMonsterCode));
 		Assert.Equal(rewards, Enumerable.Range(1, 3).Select(i => TextOf("Reward", Find<WantedPoster>("WantedPoster" + i))));
 		AssertPostersMatchTheirRows();
+		Assert.Equal((40 + 30 + 60 + 70 + 55) / 10, gm.FeverATK);
 	}
 
 	[Fact]
@@ -286,12 +287,12 @@ public class StageTests : SceneTest
 	public void TheTouchTrailFollowsAMovingFingerAndStops()
 	{
 		Frame.Load("Stage");
-		Frame.Step();
+		Frame.Run(1f);
 		ParticleSystem trail = Find<ParticleSystem>("TouchTrail(Clone)");
 		Assert.False(trail.isPlaying);
 		Frame.Step(false, new Touch { position = new Vector2(100, 100), phase = TouchPhase.Began });
-		Assert.True(trail.isPlaying);
 		Frame.Step(false, new Touch { position = new Vector2(540, 960), phase = TouchPhase.Moved });
+		Assert.True(trail.isPlaying);
 		Assert.Equal(0f, trail.transform.position.x, 3);
 		Assert.Equal(0f, trail.transform.position.y, 3);
 		for (int i = 0; i < 28; i++) Frame.Step(false, new Touch { position = new Vector2(540, 960), phase = TouchPhase.Stationary });

@@ -62,6 +62,9 @@ namespace UnityEngine
 			Engine.DoLoad();
 		}
 
+		/// <summary>Logs an exception a script threw outside the engine's messages, as the engine does its own.</summary>
+		public static void Report(Exception e) { Engine.Report(e); }
+
 		internal static void OnLoaded(string scene) { Loaded?.Invoke(scene); }
 
 		/// <summary>The objects of the loaded scenes, in creation order.</summary>
@@ -421,7 +424,7 @@ namespace UnityEngine.SceneManagement
 		internal static int IndexOf(string name)
 		{
 			int index = scenes.FindIndex(s => s.Key == name);
-			if (index < 0) throw new ArgumentException("Scene '" + name + "' is not in the build list.");
+			if (index < 0) throw new ArgumentException("Scene '" + name + "' is not in the build list: " + string.Join(", ", scenes.Select(s => s.Key)) + ".");
 			return index;
 		}
 	}

@@ -62,8 +62,12 @@ namespace UnityEngine
 			Engine.DoLoad();
 		}
 
-		/// <summary>Logs an exception a script threw outside the engine's messages, as the engine does its own.</summary>
-		public static void Report(Exception e) { Engine.Report(e); }
+		/// <summary>Logs an exception a script threw and keeps it in Errors; the game goes on, as in Unity.</summary>
+		public static void Report(Exception e)
+		{
+			Errors.Add(e);
+			Console.WriteLine(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+		}
 
 		internal static void OnLoaded(string scene) { Loaded?.Invoke(scene); }
 
@@ -154,13 +158,7 @@ namespace UnityEngine
 			MethodInfo m = FindMethod(mb.GetType(), message, arg == null ? 0 : 1);
 			if (m == null) return;
 			try { m.Invoke(mb, arg == null ? null : new[] { arg }); }
-			catch (TargetInvocationException e) { Report(e.InnerException); }
-		}
-
-		internal static void Report(Exception e)
-		{
-			Frame.Errors.Add(e);
-			Console.WriteLine(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+			catch (TargetInvocationException e) { Frame.Report(e.InnerException); }
 		}
 
 		internal static void SendAll(GameObject go, string message, object arg = null)
@@ -308,7 +306,7 @@ namespace UnityEngine
 		{
 			bool more;
 			try { more = co.routine.MoveNext(); }
-			catch (Exception e) { Report(e); return false; }
+			catch (Exception e) { Frame.Report(e); return false; }
 			if (!more) return false;
 			co.waiting = co.routine.Current;
 			co.yieldFrame = frameCount;

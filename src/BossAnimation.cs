@@ -54,9 +54,9 @@ public class BossAnimation : MonoBehaviour {
             haveSkills = Random.Range(0, haveSkills);   //Random Number between 0 and How many skills exist; 
 
             string num = string.Empty;         // where all the skills go
-            if(haveSkills == 0)
+            if(haveSkills == 0 && attackAnimation != string.Empty)
                num = attackAnimation;
-            else if(haveSkills == 1)
+            else
                num = attack2Animation;
 
         return num;

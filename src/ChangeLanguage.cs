@@ -38,7 +38,8 @@ public class ChangeLanguage : MonoBehaviour {
 	public void SetLanguage(){
 
 		string tmp = string.Empty;
-		int type = PlayerPrefs.GetInt ("Language");
+		// None saved yet (0) reads as 1, English, so no index below is -1.
+		int type = Mathf.Max (PlayerPrefs.GetInt ("Language"), 1);
 
 		// Skips the header row and the last row, which is empty when the file ends with a newline.
 		for (int z = 1; z < LanguageData.Length-1; z++) {
@@ -50,7 +51,6 @@ public class ChangeLanguage : MonoBehaviour {
 			}
 		}
 			
-		// A language value of 0, meaning none saved yet, gives index -1 here.
 		gameObject.GetComponent <Text> ().fontSize =	fontSize[type-1];
 		gameObject.GetComponent <Text> ().font = font[type-1];
 		gameObject.GetComponent <Text> ().text = tmp;

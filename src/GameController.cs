@@ -419,7 +419,7 @@ public class GameController : MonoBehaviour {
     }
 
     /// <summary>
-    /// The defender is fixed as "Fire". Returns 1 for the listed advantage pairs, 0 for the listed
+    /// The defender is fixed as "Fire". Returns 2 for the listed advantage pairs, 0 for the listed
     /// disadvantage pairs, and 1 for every other pair, so the result is never between 0 and 1.
     /// </summary>
     public float CheckElementCycle (string ElementAttacker) {
@@ -431,7 +431,7 @@ public class GameController : MonoBehaviour {
             (ElementAttacker == "Fire" && ElementDefender == "Wood") ||
             (ElementAttacker == "Wind" && ElementDefender == "Water") ||
             (ElementAttacker == "Water" && ElementDefender == "Fire")) {
-            IsCycle = 1;
+            IsCycle = 2;
         } else if ((ElementAttacker == "Wood" && ElementDefender == "Fire") ||
             (ElementAttacker == "Water" && ElementDefender == "Wood") ||
             (ElementAttacker == "Fire" && ElementDefender == "Water")) {
@@ -441,9 +441,9 @@ public class GameController : MonoBehaviour {
         return IsCycle;
     }
     public void CreateCycleParticle (float elementRatio) {
-        // Exact float equality works here because CheckElementCycle only returns the literals 0
-        // and 1.
-        if (elementRatio == 1) {
+        // Exact float equality works here because CheckElementCycle only returns the literals 0,
+        // 1 and 2; neutral (1) shows nothing.
+        if (elementRatio == 2) {
             PM.CreateTextParticle ("Critical");
         } else if (elementRatio == 0) {
             PM.CreateTextParticle ("Weak");

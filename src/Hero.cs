@@ -56,9 +56,8 @@ public class Hero : MonoBehaviour {
     }
     void CheckHeroEnergyMax (string element, int IndexPos) {
 
-        // Uses an exact match, so energy that jumps past energyMax never triggers the skill and
-        // keeps growing.
-        if (energy == energyMax) {
+        // Energy that jumps past energyMax in one call still triggers the skill.
+        if (energy >= energyMax) {
             if (HA != null) {
                 HA.DoSkill ();
             }

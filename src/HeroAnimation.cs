@@ -65,7 +65,7 @@ public class HeroAnimation : MonoBehaviour {
 
     /// <summary>
     /// Picks at random among the attack clips that are set. With only attack2 set, the count is 1
-    /// and it still returns attackAnimation, which is empty.
+    /// and index 0 falls to attack2Animation.
     /// </summary>
     private string UseWhichSkill () {
         int skillNum = 0;
@@ -81,9 +81,9 @@ public class HeroAnimation : MonoBehaviour {
         skillNum = UnityEngine.Random.Range (0, skillNum);
 
         string string2Return = string.Empty;
-        if (skillNum == 0) {
+        if (skillNum == 0 && attackAnimation != string.Empty) {
             string2Return = attackAnimation;
-        } else if (skillNum == 1) {
+        } else {
             string2Return = attack2Animation;
         }
 

@@ -46,7 +46,8 @@ public class Line : MonoBehaviour {
         } else if (elementName == "Space") {
             SR.color = Color.white;
         }
-        // Each call starts its own reset, so an earlier timer can turn the line white early.
+        // Each call restarts the reset, so the line turns white 0.5 s after the last change.
+        StopCoroutine ("ChangeLineColorWaitAndReset");
         StartCoroutine ("ChangeLineColorWaitAndReset", 0.5f);
 
     }

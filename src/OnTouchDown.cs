@@ -51,6 +51,7 @@ public class OnTouchDown : MonoBehaviour {
                 myTouch = Input.GetTouch (0);
                 if (myTouch.phase == TouchPhase.Began) {
                     touchParticle.Play ();
+                    overTime = 0f;
                     mouse.transform.position = Camera.main.ScreenToWorldPoint (new Vector3 (myTouch.position.x, myTouch.position.y, 2));
                 } else if (myTouch.phase == TouchPhase.Moved) {
                     if (!touchParticle.isPlaying) {
@@ -146,7 +147,9 @@ public class OnTouchDown : MonoBehaviour {
                             if (BubbleStartPos == 2 && BubbleEndPos > 1) {
                                 BubbleEndPos = 1;
                             }
-                            if (BubbleEndPos > 0) {
+                            // A one-lane swipe moves only when mostly horizontal, handled above; a
+                            // longer one capped to one lane from the middle still moves.
+                            if (BubbleEndPos > 0 && Mathf.Abs (mouseScript.BubbleStartPos - mouseScript.BubbleEndPos) > 1) {
                                 //往左
                                 if (BubbleStartPos != 1 && startPos.x > screenPos.x) {
                                     //大王往左移動一格

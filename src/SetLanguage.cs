@@ -12,7 +12,7 @@ public class SetLanguage : MonoBehaviour {
 		if (PlayerPrefs.GetInt ("isSetLanguage") != 1) {
 			PlayerPrefs.SetInt ("isSetLanguage", 1);
 
-			if (Application.systemLanguage == SystemLanguage.Chinese) {
+			if (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional) {
 				PlayerPrefs.SetInt ("Language", 2);
 			} else {
 				PlayerPrefs.SetInt ("Language", 1);

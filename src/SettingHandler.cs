@@ -101,10 +101,10 @@ public class SettingHandler : MonoBehaviour
 		}
 
 		// Runs on every call, so on first use or after a reset the system language overrides the
-		// toggle above: Chinese systems get 2, others get 1.
+		// toggle above: Chinese systems (Simplified or Traditional too) get 2, others get 1.
 		if (PlayerPrefs.GetInt ("isSetLanguage") != 1) {
 			PlayerPrefs.SetInt ("isSetLanguage", 1);
-			if (Application.systemLanguage == SystemLanguage.Chinese) {
+			if (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional) {
 				PlayerPrefs.SetInt ("Language", 2);
 			} else {
 				PlayerPrefs.SetInt ("Language", 1);
@@ -144,9 +144,10 @@ public class SettingHandler : MonoBehaviour
 		
 	public void ResetRecord()
 	{
-		// Deleting everything returns both flags to 0, so the icons show "on" while the
-		// AudioSource keeps its current state.
+		// Deleting everything returns both flags to 0, so the icons show "on" and the music is
+		// turned back on to match.
 		PlayerPrefs.DeleteAll ();
+		LoadMusicSetting ();
 		CheckMusicBtnImage ();
 		CheckSoundBtnImage ();
 		// Called after the wipe so the language falls back to the system default.

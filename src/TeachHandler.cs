@@ -18,9 +18,9 @@ public class TeachHandler : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("isFirstPlay") == 0)
         {
-            // Only SystemLanguage.Chinese picks the Chinese track; every other language value gets
-            // English.
-            if (Application.systemLanguage == SystemLanguage.Chinese)
+            // Chinese, Simplified or Traditional, picks the Chinese track; every other language
+            // value gets English.
+            if (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional)
             {
                 // The wait is a fixed number of seconds, not tied to the clip's length, so
                 // changing a clip means changing this number.

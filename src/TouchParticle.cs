@@ -19,6 +19,7 @@ public class TouchParticle : MonoBehaviour {
 			Touch myTouch = Input.GetTouch(0);
 			if(myTouch.phase == TouchPhase.Began){
 				touchParticle.Play();
+				overTime = 0f;
 			}
 			else if(myTouch.phase == TouchPhase.Moved){
 				if(!touchParticle.isPlaying){

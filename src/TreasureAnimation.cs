@@ -20,8 +20,8 @@ public class TreasureAnimation : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
-		// Waits 1.81 s before switching to the looping idle.
-		StartCoroutine(WaitAndIdle (1.81f));
+		// Waits 1.81 s before switching to the looping idle; started by name so that opening can stop it.
+		StartCoroutine("WaitAndIdle", 1.81f);
 	}
 
 	IEnumerator WaitAndIdle(float time) {
@@ -42,6 +42,7 @@ public class TreasureAnimation : MonoBehaviour {
 	}
 
 	public void OpenAnimation () {
+		StopCoroutine("WaitAndIdle");
 		skeletonAnimation.state.SetAnimation(0, open_animation, false);
 
 		// Gives the one-shot open clip 1.1 s before the reward UI shows and the chest object is

@@ -23,7 +23,7 @@ public class test : MonoBehaviour {
 		if (Input.GetMouseButton (0)) {
 			Vector3 a = transform.localScale;
 			transform.localScale = new Vector3(a.x , a.y+0.1f, a.z);
-			transform.position = new Vector3(0 , mfY + transform.localScale.y/2, 0);
+			transform.position = new Vector3(transform.position.x , mfY + transform.localScale.y/2, transform.position.z);
 		}
 
 

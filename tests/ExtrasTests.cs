@@ -115,9 +115,11 @@ public class ExtrasTests : SceneTest
 		Transform t = Find("test").transform;
 		Frame.Run(0.5f);
 		Assert.Equal(1f, t.localScale.y);
+		t.position = new Vector3(2, 0.5f, 1);
 		Assert.Null(Program.Command("press 0.3"));
 		Assert.Equal(1.9f, t.localScale.y, 3);
-		Assert.Equal(0f, t.position.y - t.localScale.y / 2, 3);
+		Assert.Equal((2f, 1f), (t.position.x, t.position.z));
+		Assert.Equal(0.95f, t.position.y, 3);
 		Frame.Run(0.5f);
 		Assert.Equal(1.9f, t.localScale.y, 3);
 	}

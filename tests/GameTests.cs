@@ -205,7 +205,7 @@ public class GameTests : SceneTest
 
 		int boss = gc.bossHp;
 		Hero warrior = HeroOf("Warrior");
-		warrior.AddHeroEnergy(1, "Fire", 2);
+		warrior.AddHeroEnergy(2, "Fire", 2);
 		Assert.Equal(boss - (int)(warrior.Hero_ATK * 0.05f + warrior.Hero_ATK * 1.2f), gc.bossHp);
 		Assert.Equal(0, warrior.energy);
 		Assert.Equal("cast", warrior.GetComponent<SkeletonAnimation>().AnimationName);
@@ -272,6 +272,10 @@ public class GameTests : SceneTest
 		boss.state.SetAnimation(0, "attack", false);
 		gc.BossHurtAnimation();
 		Assert.Equal("attack", boss.AnimationName);
+		BossAnimation ba = Find<BossAnimation>("Boss");
+		ba.attackAnimation = string.Empty;
+		ba.DoAttack();
+		Assert.Equal("attack2", boss.AnimationName);
 	}
 
 	[Fact]
@@ -427,18 +431,21 @@ public class GameTests : SceneTest
 	public void UnusedRulesElementCycleElementAttackAndEnemyPopup()
 	{
 		EnterBattle(false);
-		Assert.Equal(1f, gc.CheckElementCycle("Water"));
+		Assert.Equal(2f, gc.CheckElementCycle("Water"));
 		Assert.Equal(0f, gc.CheckElementCycle("Wood"));
 		Assert.Equal(1f, gc.CheckElementCycle("Dark"));
-		Assert.Equal(200, gc.CountElementDamage("Warrior", 40, "Water", 1));
+		Assert.Equal(400, gc.CountElementDamage("Warrior", 40, "Water", 1));
 		Assert.Equal(1, Count("Critical(Clone)"));
 		Assert.Equal(0, gc.CountElementDamage("Archer", 40, "Wood", 1));
 		Assert.Equal(1, Count("Weak(Clone)"));
 		Assert.Equal(20, gc.CountElementDamage("Wizard", 40, "Fire", 10));
+		Assert.Equal(1, Count("Critical(Clone)"));
 
 		Hero warrior = HeroOf("Warrior");
 		int boss = gc.bossHp;
+		warrior.HA.attackAnimation = string.Empty;
 		warrior.ElementAttack();
+		Assert.Equal("attack2", warrior.GetComponent<SkeletonAnimation>().AnimationName);
 		int damage = (int)(warrior.Hero_ATK * 1.2f);
 		Assert.Equal(boss - damage, gc.bossHp);
 		Assert.Equal((-damage).ToString(), Frame.Objects.Last(go => go.name == "DamagePopup(Clone)").GetComponentInChildren<Text>().text);

@@ -57,12 +57,15 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void AClickWhoseHandlerThrowsIsReportedAndTheGameGoesOn()
+	public void ANewPlayerReadsEnglishAndAClickWhoseHandlerThrowsIsReported()
 	{
-		// A new player who skipped Preload has no Language, so the hero buttons throw.
+		// A new player who skipped Preload has no Language yet: the texts read as English.
 		Frame.Load("Training");
 		Frame.Step();
-		Frame.Errors.Clear();
+		Click("Wizard_Btn");
+		Assert.Equal("Wizard", TextOf("NowHeroClass_Text"));
+		// A saved language the table lacks makes the hero buttons throw.
+		PlayerPrefs.SetInt("Language", 3);
 		Click("Priest_Btn");
 		Assert.IsType<IndexOutOfRangeException>(Assert.Single(Frame.Errors));
 		Assert.Contains("IndexOutOfRangeException", output.ToString());

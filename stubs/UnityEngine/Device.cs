@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-	public enum SystemLanguage { Chinese, English }
+	public enum SystemLanguage { Chinese, English, ChineseSimplified, ChineseTraditional }
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
@@ -33,10 +33,16 @@ namespace UnityEngine
 			return op;
 		}
 
-		/// <summary>From the machine's UI culture: zh is Chinese, all else English.</summary>
+		/// <summary>From the machine's UI culture, as a device reports it: zh-Hant, TW, HK and MO are ChineseTraditional, other zh ChineseSimplified, all else English.</summary>
 		public static SystemLanguage systemLanguage
 		{
-			get { return CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "zh" ? SystemLanguage.Chinese : SystemLanguage.English; }
+			get
+			{
+				CultureInfo culture = CultureInfo.CurrentUICulture;
+				if (culture.TwoLetterISOLanguageName != "zh") return SystemLanguage.English;
+				bool traditional = culture.Name.Contains("Hant") || culture.Name.EndsWith("TW") || culture.Name.EndsWith("HK") || culture.Name.EndsWith("MO");
+				return traditional ? SystemLanguage.ChineseTraditional : SystemLanguage.ChineseSimplified;
+			}
 		}
 
 		public static NetworkReachability internetReachability

@@ -222,7 +222,7 @@ public class BubbleMaker : MonoBehaviour
 		noteSpaceNote += 1;
 		if (noteSpaceNote == 4) 
 		{
-			GameObject tmpEndLine = Instantiate (endLinePrefab, endLinePos, Quaternion.identity) as GameObject;
+			Instantiate (endLinePrefab, endLinePos, Quaternion.identity);
 			noteSpaceNote = 0;
 		}
 	}

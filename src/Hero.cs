@@ -87,7 +87,7 @@ public class Hero : MonoBehaviour {
                     GC.UpdateBossHP (-tmpDMG);
                     GC.CreateDamagePopup ("Damage", "Space", tmpDMG);
                     GC.BossHurtAnimation ();
-                    if (!!PSA) {
+                    if (PSA) {
                         // Wizard skill also adds 10% of ATK as bonus gold.
                         PSA.bonusGold += (int) (Hero_ATK * 0.10f);
 

@@ -225,7 +225,7 @@ public class OnTouchDown : MonoBehaviour {
                     GameObject tmpArrow = tmpBubble.transform.GetChild (0).gameObject;
                     tmpBubble.GetComponent<Bubble> ().NowBubbleNotMe ();
                     tmpBubble = null;
-                    Destroy (tmpArrow.gameObject, 0.8f);
+                    Destroy (tmpArrow, 0.8f);
 
                 }
 

@@ -21,7 +21,7 @@ public class WantedPoster : MonoBehaviour
 
 	void Awake ()
 	{
-		_animator = base.gameObject.GetComponent<Animator> ();
+		_animator = gameObject.GetComponent<Animator> ();
 		// Needs an object named exactly "Wanted Posters Handler", or Find returns null and
 		// GetComponent throws.
 		WPM = GameObject.Find ("Wanted Posters Handler").GetComponent<WantedPostersManager> ();

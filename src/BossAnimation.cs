@@ -53,13 +53,13 @@ public class BossAnimation : MonoBehaviour {
             // Integer Range excludes the max: two skills give 0 or 1, none gives 0.
             haveSkills = Random.Range(0, haveSkills);   //Random Number between 0 and How many skills exist; 
 
-            string num = string.Empty;         // where all the skills go
+            string skill = string.Empty;         // where all the skills go
             if(haveSkills == 0 && attackAnimation != string.Empty)
-               num = attackAnimation;
+               skill = attackAnimation;
             else
-               num = attack2Animation;
+               skill = attack2Animation;
 
-        return num;
+        return skill;
     }
 
 	public void DoAttack () {

@@ -19,7 +19,7 @@ public class Bubble : MonoBehaviour
 	bool isMovedL;
 	bool isMoveTop = true;
 
-	Vector3 tmpA = new Vector3 ();
+	Vector3 targetPosition = new Vector3 ();
 
 	public Sprite[] ElementSprite; 
 	public int ElementNum;
@@ -99,9 +99,9 @@ public class Bubble : MonoBehaviour
 			transform.Translate(moveHorizontalSpeed * Time.deltaTime, 0f, 0f);
 			// Clamps to the target x so a large frame step cannot overshoot; PosIndex updates only
 			// once the slide finishes.
-			if (transform.position.x > tmpA.x) 
+			if (transform.position.x > targetPosition.x) 
 			{
-				transform.position = new Vector3(tmpA.x, transform.position.y, transform.position.z);
+				transform.position = new Vector3(targetPosition.x, transform.position.y, transform.position.z);
 				PosIndex += moveTimes;
 				isMovedR = false;
 			}
@@ -109,9 +109,9 @@ public class Bubble : MonoBehaviour
 		if (isMovedL == true) 
 		{
 			transform.Translate(-moveHorizontalSpeed * Time.deltaTime, 0f, 0f);
-			if (transform.position.x < tmpA.x) 
+			if (transform.position.x < targetPosition.x) 
 			{
-				transform.position = new Vector3(tmpA.x, transform.position.y, transform.position.z);
+				transform.position = new Vector3(targetPosition.x, transform.position.y, transform.position.z);
 				PosIndex -= moveTimes;
 				isMovedL = false;
 			}
@@ -123,23 +123,23 @@ public class Bubble : MonoBehaviour
 	}
 
 	/// <summary>
-	/// tmpInt 0 slides right, anything else slides left, by moveTimes lanes of 3.8 units each; for
+	/// direction 0 slides right, anything else slides left, by moveTimes lanes of 3.8 units each; for
 	/// example 2 lanes from x -3.8 targets x 3.8.
 	/// </summary>
-	public void ChangePositionX (int tmpInt, int tmpMoveTimes)
+	public void ChangePositionX (int direction, int tmpMoveTimes)
 	{
 		moveTimes = tmpMoveTimes;
-		if (tmpInt == 0) 
+		if (direction == 0) 
 		{
 			//往右移
 			isMovedR = true;
-			tmpA = transform.position + new Vector3(moveX * moveTimes, 0.0f, 0.0f);
+			targetPosition = transform.position + new Vector3(moveX * moveTimes, 0.0f, 0.0f);
 		}
 		else 
 		{
 			//往左移
 			isMovedL = true;
-			tmpA = transform.position + new Vector3(-moveX * moveTimes, 0.0f, 0.0f);
+			targetPosition = transform.position + new Vector3(-moveX * moveTimes, 0.0f, 0.0f);
 		}
 	}
 

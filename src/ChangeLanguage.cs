@@ -19,12 +19,12 @@ public class ChangeLanguage : MonoBehaviour {
 		TextAsset ReadString =Resources.Load("Language",typeof(TextAsset))as TextAsset;
 		// Each line of the Language CSV becomes one row, split on commas, so quoted commas are not
 		// supported.
-		string[] tmp_Status = ReadString.text.Split ('\n'); 
+		string[] lines = ReadString.text.Split ('\n'); 
 
 		// 讀取Csv，依照逗點區隔
-		LanguageData = new string[tmp_Status.Length ][];        
-		for(int i = 0 ; i < tmp_Status.Length ; i++)
-			LanguageData[i] = tmp_Status[i].Split(','); 
+		LanguageData = new string[lines.Length ][];        
+		for(int i = 0 ; i < lines.Length ; i++)
+			LanguageData[i] = lines[i].Split(','); 
 
 		font [0] = Resources.Load ("Font/EN", typeof(Font)) as Font;
 		font [1] = Resources.Load ("Font/CN", typeof(Font)) as Font;
@@ -37,7 +37,7 @@ public class ChangeLanguage : MonoBehaviour {
 
 	public void SetLanguage(){
 
-		string tmp = string.Empty;
+		string text = string.Empty;
 		// None saved yet (0) reads as 1, English, so no index below is -1.
 		int type = Mathf.Max (PlayerPrefs.GetInt ("Language"), 1);
 
@@ -47,12 +47,12 @@ public class ChangeLanguage : MonoBehaviour {
 			// Code is never assigned, so it stays 0 and column 0 holds the ID; the language value
 			// is both the column index and index + 1 into fonts and sizes.
 			if (myCode == int.Parse (LanguageData[z] [Code])) {
-				tmp = LanguageData [z] [type];
+				text = LanguageData [z] [type];
 			}
 		}
 			
 		gameObject.GetComponent <Text> ().fontSize =	fontSize[type-1];
 		gameObject.GetComponent <Text> ().font = font[type-1];
-		gameObject.GetComponent <Text> ().text = tmp;
+		gameObject.GetComponent <Text> ().text = text;
 	}
 }

@@ -354,9 +354,9 @@ public class GameController : MonoBehaviour {
 
         // Random.Range with ints excludes the upper bound, so each tap deals feverDMG plus 0 to
         // 10.
-        int tmp = feverDMG + UnityEngine.Random.Range (0, 11);
-        CreateDamagePopup ("Damage", "Basic", tmp);
-        UpdateBossHP (-tmp);
+        int damage = feverDMG + UnityEngine.Random.Range (0, 11);
+        CreateDamagePopup ("Damage", "Basic", damage);
+        UpdateBossHP (-damage);
 
     }
     /// <summary>

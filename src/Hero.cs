@@ -6,12 +6,10 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// 角色本身
+/// A hero on the field: its element and class come from inspector indices, and its stats come
+/// from LevelHandler.
 /// </summary>
 public class Hero : MonoBehaviour {
-    /// <summary>
-    /// A hero on the field: its element and class come from inspector indices, and its stats come
-    /// from LevelHandler.
-    /// </summary>
     public int ElementNum;
     public int classesNumber;
     public int energyMax; // 技能能量最大值

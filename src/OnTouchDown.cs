@@ -93,10 +93,9 @@ public class OnTouchDown : MonoBehaviour {
 
                     Vector2 screenPos = myTouch.position;
                     int BubbleStartPos = tmpBubble.GetComponent<Bubble> ().PosIndex;
-                    // Number of lanes between the starting bubble and the last line touched, not a
-                    // position.
-                    int BubbleEndPos = Mathf.Abs (mouseScript.BubbleStartPos - mouseScript.BubbleEndPos);
-                    if (BubbleEndPos == 1) {
+                    // Number of lanes between the starting bubble and the last line touched.
+                    int moveLanes = Mathf.Abs (mouseScript.BubbleStartPos - mouseScript.BubbleEndPos);
+                    if (moveLanes == 1) {
                         // A one-lane move needs a mostly horizontal swipe. In the first argument
                         // to ChangePositionX, 1 means left and 0 means right.
                         if (Mathf.Abs (startPos.x - screenPos.x) > Mathf.Abs (startPos.y - screenPos.y)) {
@@ -141,24 +140,24 @@ public class OnTouchDown : MonoBehaviour {
 
                             // Caps each move so the bubble stays inside the narrower 1..3 range;
                             // from the middle, at most one lane.
-                            if (BubbleEndPos > 2) {
-                                BubbleEndPos = 2;
+                            if (moveLanes > 2) {
+                                moveLanes = 2;
                             }
-                            if (BubbleStartPos == 2 && BubbleEndPos > 1) {
-                                BubbleEndPos = 1;
+                            if (BubbleStartPos == 2 && moveLanes > 1) {
+                                moveLanes = 1;
                             }
                             // A one-lane swipe moves only when mostly horizontal, handled above; a
                             // longer one capped to one lane from the middle still moves.
-                            if (BubbleEndPos > 0 && Mathf.Abs (mouseScript.BubbleStartPos - mouseScript.BubbleEndPos) > 1) {
+                            if (moveLanes > 0 && Mathf.Abs (mouseScript.BubbleStartPos - mouseScript.BubbleEndPos) > 1) {
                                 //往左
                                 if (BubbleStartPos != 1 && startPos.x > screenPos.x) {
                                     //大王往左移動一格
-                                    tmpBubble.GetComponent<Bubble> ().ChangePositionX (1, BubbleEndPos);
+                                    tmpBubble.GetComponent<Bubble> ().ChangePositionX (1, moveLanes);
                                 }
                                 //往右
                                 else if (BubbleStartPos != 3 && startPos.x < screenPos.x) {
                                     //大王往右移動一格
-                                    tmpBubble.GetComponent<Bubble> ().ChangePositionX (0, BubbleEndPos);
+                                    tmpBubble.GetComponent<Bubble> ().ChangePositionX (0, moveLanes);
                                 }
                                 startPos = screenPos;
                             }
@@ -167,53 +166,53 @@ public class OnTouchDown : MonoBehaviour {
                         //檢查大王是否夠格移動
                         if (Mathf.Abs (startPos.x - screenPos.x) >= moveLength) {
 
-                            if (BubbleEndPos > 4) {
-                                BubbleEndPos = 4;
+                            if (moveLanes > 4) {
+                                moveLanes = 4;
                             }
-                            if (BubbleStartPos == 2 && BubbleEndPos > 2) {
-                                BubbleEndPos = 2;
+                            if (BubbleStartPos == 2 && moveLanes > 2) {
+                                moveLanes = 2;
                             }
                             // Needs more than one lane, because single-lane moves were already
                             // handled above.
-                            if (BubbleEndPos > 1) {
+                            if (moveLanes > 1) {
                                 //往左
                                 if (BubbleStartPos != 0 && startPos.x > screenPos.x) {
 
                                     // Keeps the move within the edge: lane 1 can go left at most 1
                                     // lane, lane 3 at most 3.
                                     if (BubbleStartPos == 1) {
-                                        if (BubbleEndPos > 1) {
-                                            BubbleEndPos = 1;
+                                        if (moveLanes > 1) {
+                                            moveLanes = 1;
                                         }
 
                                     }
 
                                     if (BubbleStartPos == 3) {
-                                        if (BubbleEndPos > 3) {
-                                            BubbleEndPos = 3;
+                                        if (moveLanes > 3) {
+                                            moveLanes = 3;
                                         }
 
                                     }
                                     //大王往左移動一格
-                                    tmpBubble.GetComponent<Bubble> ().ChangePositionX (1, BubbleEndPos);
+                                    tmpBubble.GetComponent<Bubble> ().ChangePositionX (1, moveLanes);
                                 }
                                 //往右
                                 else if (BubbleStartPos != 4 && startPos.x < screenPos.x) {
                                     if (BubbleStartPos == 1) {
-                                        if (BubbleEndPos > 3) {
-                                            BubbleEndPos = 3;
+                                        if (moveLanes > 3) {
+                                            moveLanes = 3;
                                         }
 
                                     }
 
                                     if (BubbleStartPos == 3) {
-                                        if (BubbleEndPos > 1) {
-                                            BubbleEndPos = 1;
+                                        if (moveLanes > 1) {
+                                            moveLanes = 1;
                                         }
 
                                     }
                                     //大王往右移動一格
-                                    tmpBubble.GetComponent<Bubble> ().ChangePositionX (0, BubbleEndPos);
+                                    tmpBubble.GetComponent<Bubble> ().ChangePositionX (0, moveLanes);
                                 }
                                 startPos = screenPos;
                             }

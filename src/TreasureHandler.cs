@@ -28,11 +28,9 @@ public class TreasureHandler : MonoBehaviour {
 		if (PlayerPrefs.GetInt ("canShowAd") == 1) {
             PlayerPrefs.SetInt ("canShowAd", 0);
 
-			int a = 0;
-
-			a = Random.Range (0, 2);
+			int roll = Random.Range (0, 2);
 	
-			if (a == 1) {
+			if (roll == 1) {
 				// Money is loaded first so the payout adds to the saved total before SaveMoney.
 				PlayerAndLevelSaveData.gm.LoadMoney ();
 
@@ -46,11 +44,9 @@ public class TreasureHandler : MonoBehaviour {
 		// offer.
 		if (TN.isConnect) {
 
-			int a = 0;
+			int roll = Random.Range (0, 2);
 
-			a = Random.Range (0, 2);
-
-			if(a == 0)
+			if(roll == 0)
 			{
 				SetNormalTreasure(0);
 			}
@@ -67,16 +63,16 @@ public class TreasureHandler : MonoBehaviour {
 
 		OpenNormalTreasureUI ();
 
-		int a = countTreasureReward (treasureType);
+		int reward = countTreasureReward (treasureType);
 
-		if (a >= 1000) {
+		if (reward >= 1000) {
 			// "{0:000,0}" pads to four digits with grouping in the current culture: 1500 shows as
 			// "1,500".
-			normalTreasureReward_Text.text = string.Format ("{0:000,0}", a);
+			normalTreasureReward_Text.text = string.Format ("{0:000,0}", reward);
 		} else {
-			normalTreasureReward_Text.text = a.ToString ();
+			normalTreasureReward_Text.text = reward.ToString ();
 		}
-		PlayerAndLevelSaveData.gm.PlayerMoney += a;
+		PlayerAndLevelSaveData.gm.PlayerMoney += reward;
 		PlayerAndLevelSaveData.gm.SaveMoney ();
 	}
 
@@ -103,15 +99,15 @@ public class TreasureHandler : MonoBehaviour {
 	void OpenAdTreasureUI() {
 		adTreasureUI.SetActive (true);
 
-		int a = countTreasureReward (1);
+		int reward = countTreasureReward (1);
 
-		if(a >= 1000)
+		if(reward >= 1000)
 		{
-			adTreasureReward_Text.text = string.Format ("{0:000,0}", a);
+			adTreasureReward_Text.text = string.Format ("{0:000,0}", reward);
 		}
 		else
 		{
-			adTreasureReward_Text.text = a.ToString();
+			adTreasureReward_Text.text = reward.ToString();
 		}
 	}
 
@@ -122,21 +118,19 @@ public class TreasureHandler : MonoBehaviour {
 
 	int countTreasureReward(int treasureType) {
 
-		int a = 0;
-
-		a = LMD.GetMonsterReward (PlayerAndLevelSaveData.gm.PlayerLV);
+		int reward = LMD.GetMonsterReward (PlayerAndLevelSaveData.gm.PlayerLV);
 
 		if (treasureType == 1) {
 
-			Debug.Log (a + "  " + AdrewardRatio);
+			Debug.Log (reward + "  " + AdrewardRatio);
 
-			a = (int)(a * AdrewardRatio);
+			reward = (int)(reward * AdrewardRatio);
 		} else {
-			Debug.Log (a + "  " + rewardRatio);
+			Debug.Log (reward + "  " + rewardRatio);
 
-			a = (int)(a * rewardRatio);
+			reward = (int)(reward * rewardRatio);
 		}
 
-		return a;
+		return reward;
 	}
 }

@@ -21,8 +21,8 @@ public class test : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (Input.GetMouseButton (0)) {
-			Vector3 a = transform.localScale;
-			transform.localScale = new Vector3(a.x , a.y+0.1f, a.z);
+			Vector3 scale = transform.localScale;
+			transform.localScale = new Vector3(scale.x , scale.y+0.1f, scale.z);
 			transform.position = new Vector3(transform.position.x , mfY + transform.localScale.y/2, transform.position.z);
 		}
 

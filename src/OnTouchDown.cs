@@ -136,7 +136,10 @@ public class OnTouchDown : MonoBehaviour {
 
                     if (bossState == 2) {
                         //檢查大王是否夠格移動
-                        if (Mathf.Abs (startPos.x - screenPos.x) >= moveLength) {
+                        // A one-lane swipe moves only when mostly horizontal, handled above. The
+                        // lane count is checked before the caps, so a longer swipe capped to one
+                        // lane from the middle still moves.
+                        if (Mathf.Abs (startPos.x - screenPos.x) >= moveLength && moveLanes > 1) {
 
                             // Caps each move so the bubble stays inside the narrower 1..3 range;
                             // from the middle, at most one lane.
@@ -146,9 +149,7 @@ public class OnTouchDown : MonoBehaviour {
                             if (BubbleStartPos == 2 && moveLanes > 1) {
                                 moveLanes = 1;
                             }
-                            // A one-lane swipe moves only when mostly horizontal, handled above; a
-                            // longer one capped to one lane from the middle still moves.
-                            if (moveLanes > 0 && Mathf.Abs (mouseScript.BubbleStartPos - mouseScript.BubbleEndPos) > 1) {
+                            if (moveLanes > 0) {
                                 //往左
                                 if (BubbleStartPos != 1 && startPos.x > screenPos.x) {
                                     //大王往左移動一格

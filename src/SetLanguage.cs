@@ -12,7 +12,7 @@ public class SetLanguage : MonoBehaviour {
 		if (PlayerPrefs.GetInt ("isSetLanguage") != 1) {
 			PlayerPrefs.SetInt ("isSetLanguage", 1);
 
-			if (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional) {
+			if (IsChineseSystem ()) {
 				PlayerPrefs.SetInt ("Language", 2);
 			} else {
 				PlayerPrefs.SetInt ("Language", 1);
@@ -21,6 +21,13 @@ public class SetLanguage : MonoBehaviour {
 
 		Destroy (this);
 
+	}
+
+	/// <summary>
+	/// True on a Chinese system, Simplified or Traditional.
+	/// </summary>
+	public static bool IsChineseSystem () {
+		return Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional;
 	}
 
 }

@@ -104,7 +104,7 @@ public class SettingHandler : MonoBehaviour
 		// toggle above: Chinese systems (Simplified or Traditional too) get 2, others get 1.
 		if (PlayerPrefs.GetInt ("isSetLanguage") != 1) {
 			PlayerPrefs.SetInt ("isSetLanguage", 1);
-			if (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional) {
+			if (SetLanguage.IsChineseSystem ()) {
 				PlayerPrefs.SetInt ("Language", 2);
 			} else {
 				PlayerPrefs.SetInt ("Language", 1);

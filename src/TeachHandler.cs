@@ -20,7 +20,7 @@ public class TeachHandler : MonoBehaviour
         {
             // Chinese, Simplified or Traditional, picks the Chinese track; every other language
             // value gets English.
-            if (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional)
+            if (SetLanguage.IsChineseSystem ())
             {
                 // The wait is a fixed number of seconds, not tied to the clip's length, so
                 // changing a clip means changing this number.
